@@ -82,8 +82,7 @@ namespace Plugin.Growl
 
 		public override void Configure()
 		{
-			frmConfigure frmConfigure = new frmConfigure();
-			frmConfigure.ShowDialog();
+			new frmConfigure().ShowDialog();
 		}
 		#endregion
 
